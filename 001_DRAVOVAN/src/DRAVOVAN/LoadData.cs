@@ -45,6 +45,10 @@ namespace DRAVOVAN
         private string clientVersion;
         private string sysdate;
 
+        public LoadData()
+        {
+            InitializeComponent();
+        }
 
 
         /// <summary>
