@@ -66,10 +66,19 @@ namespace DRAVOVAN
         private DataGridViewTextBoxColumn batchColumn8;
         private DataGridViewTextBoxColumn batchColumn9;
         private DataGridViewTextBoxColumn batchColumn10;
+        private ContextMenuStrip contextMenuBatches;
+        private ToolStripMenuItem menuSort;
+        private ToolStripMenuItem menuGroup;
 
         public PcQrCodeForm()
         {
             InitializeComponent();
+        }
+
+        public PcQrCodeForm(string empid, string mindb, string dt_year) : this()
+        {
+            this.empid = empid;
+            this.mindb = mindb;
         }
 
         private void Button_query_Click(object sender, EventArgs e)
@@ -278,6 +287,27 @@ namespace DRAVOVAN
                     TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 e.Handled = true;
             }
+        }
+
+        /// <summary>
+        /// Sorts the view of the batch table by the keys chosen in frmSort; 取消 leaves it as it is.
+        /// </summary>
+        private void menuSort_Click(object sender, EventArgs e)
+        {
+            DataTable table = dgv.DataSource as DataTable;
+            if (table == null) return;
+            frmSort sort = new frmSort(dgv.Columns);
+            sort.ShowDialog();
+            if (frmSort.SortColumn.Length > 0)
+                table.DefaultView.Sort = frmSort.SortColumn;
+        }
+
+        private void menuGroup_Click(object sender, EventArgs e)
+        {
+            DataTable table = dgv.DataSource as DataTable;
+            if (table == null) return;
+            frmGroup group = new frmGroup(table.DefaultView);
+            group.ShowDialog();
         }
 
         private void btn_backup_Click(object sender, EventArgs e)
@@ -966,6 +996,10 @@ namespace DRAVOVAN
             this.batchColumn10 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.bgwDelete = new System.ComponentModel.BackgroundWorker();
             this.bgwUpload = new System.ComponentModel.BackgroundWorker();
+            this.components = new System.ComponentModel.Container();
+            this.contextMenuBatches = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.menuSort = new System.Windows.Forms.ToolStripMenuItem();
+            this.menuGroup = new System.Windows.Forms.ToolStripMenuItem();
             this.panelTop.SuspendLayout();
             this.panelCodes.SuspendLayout();
             this.panelQr.SuspendLayout();
@@ -1188,6 +1222,26 @@ namespace DRAVOVAN
             this.dgv.CellMouseEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellMouseEnter);
             this.dgv.CellPainting += new System.Windows.Forms.DataGridViewCellPaintingEventHandler(this.dgv_CellPainting);
             this.dgv.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgv_CellClick);
+            this.dgv.ContextMenuStrip = this.contextMenuBatches;
+            // 
+            // contextMenuBatches
+            // 
+            this.contextMenuBatches.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuSort,
+            this.menuGroup});
+            this.contextMenuBatches.Name = "contextMenuBatches";
+            // 
+            // menuSort
+            // 
+            this.menuSort.Name = "menuSort";
+            this.menuSort.Text = "排序";
+            this.menuSort.Click += new System.EventHandler(this.menuSort_Click);
+            // 
+            // menuGroup
+            // 
+            this.menuGroup.Name = "menuGroup";
+            this.menuGroup.Text = "分组";
+            this.menuGroup.Click += new System.EventHandler(this.menuGroup_Click);
             // 
             // batchColumn1
             // 

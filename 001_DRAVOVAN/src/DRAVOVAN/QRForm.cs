@@ -23,6 +23,14 @@ namespace DRAVOVAN
         string dt_year;//年代
         string dt_bakdbname;//备份数据库名称
         string wgdh;//工单号
+
+        public QRForm(string qrcode, string dt_year)
+        {
+            InitializeComponent();
+            this.qrcode = qrcode;
+            this.dt_year = dt_year;
+        }
+
         /// <summary>
         /// 产生工作标QR
         /// </summary>
@@ -609,6 +617,13 @@ namespace DRAVOVAN
             {
                 MessageBox.Show(Err.Message + ProcessMemory.DecryptSegmentText(5362));
             }
+        }
+        /// <summary>
+        /// 画面装载时查找备份数据库
+        /// </summary>
+        private void QRForm_Load(object sender, EventArgs e)
+        {
+            GetbakDB();
         }
         /// <summary>
         /// 当前目录下是否有新备份数据库

@@ -379,6 +379,7 @@ namespace DRAVOVAN
             this.Name = "QRForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "移印工作标生成与管理";
+            this.Load += new System.EventHandler(this.QRForm_Load);
             this.Shown += new System.EventHandler(this.QRForm_Shown);
             ((System.ComponentModel.ISupportInitialize)(this.picWork)).EndInit();
             this.panel1.ResumeLayout(false);

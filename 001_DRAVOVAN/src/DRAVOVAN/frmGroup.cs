@@ -20,6 +20,12 @@ namespace DRAVOVAN
         private DataGridView dgvDetail;
         private DataView dataView;
 
+        public frmGroup(DataView dataView)
+        {
+            InitializeComponent();
+            this.dataView = dataView;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -291,6 +297,7 @@ namespace DRAVOVAN
 
         private void frmGroup_Load(object sender, EventArgs e)
         {
+            BindGroupColumns();
         }
 
         /// <summary>

@@ -23,6 +23,12 @@ namespace DRAVOVAN
         private DataRow[] r;
         private DataSet ds;
 
+        public frmPZDetail()
+        {
+            InitializeComponent();
+            ds = new DataSet();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -53,6 +59,7 @@ namespace DRAVOVAN
             this.rtxp.Size = new Size(884, 712);
             this.rtxp.TabIndex = 19;
             this.rtxp.Text = "";
+            this.rtxp.ContextMenuStrip = this.contextMenuStrip1;
             // 
             // panel1
             // 
@@ -89,9 +96,25 @@ namespace DRAVOVAN
             this.Name = "frmPZDetail";
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "配置单详细";
+            this.Load += new EventHandler(this.frmPZDetail_Load);
             this.panel1.ResumeLayout(false);
             this.contextMenuStrip1.ResumeLayout(false);
             this.ResumeLayout(false);
+        }
+
+        /// <summary>
+        /// Shows the rows of the first loaded table, one line a row, values separated by tabs.
+        /// </summary>
+        private void frmPZDetail_Load(object sender, EventArgs e)
+        {
+            loadDataWord();
+            r = ds.Tables[0].Select();
+            string[] lines = new string[r.Length];
+            for (int i = 0; i < r.Length; i++)
+            {
+                lines[i] = string.Join("\t", r[i].ItemArray);
+            }
+            rtxp.Lines = lines;
         }
 
         private void menuCopy_Click(object sender, EventArgs e)

@@ -43,6 +43,16 @@ namespace DRAVOVAN
         public static string SortColumn = "";
         bool loadFormPara = false;
 
+        public frmSort(DataGridViewColumnCollection columns)
+        {
+            InitializeComponent();
+            setsort1(columns);
+            setsort2(columns);
+            setsort3(columns);
+            setsort4(columns);
+            loadFormPara = true;
+        }
+
         public class SortCol
         {
             public string valueMember { get; set; }
@@ -469,11 +479,11 @@ namespace DRAVOVAN
             str += cbx1.SelectedValue;
             if (checkedSort1.Checked) str += " desc";
 
-            // The first key is never bracketed, but every later key is prefixed with ",[" and
-            // given no closing bracket, so two keys give e.g. "Name desc,[Age".
+            // The first key is never bracketed; every later key is bracketed, so two keys give
+            // e.g. "Name desc,[Age]".
             if (cbx2.SelectedValue.ToString() != "")
             {
-                str += ",["+ cbx2.SelectedValue;
+                str += ",["+ cbx2.SelectedValue + "]";
                 if(checkedSort2.Checked) str += " desc";
             }
 
@@ -483,7 +493,7 @@ namespace DRAVOVAN
             {
                 if(cbx3.SelectedValue.ToString() != "") 
                 { 
-                    str += ",["+ cbx3.SelectedValue;
+                    str += ",["+ cbx3.SelectedValue + "]";
                     if(checkedSort3.Checked) str += " desc";
                 } 
             }
@@ -492,7 +502,7 @@ namespace DRAVOVAN
             {
                 if (cbx4.SelectedValue.ToString() != "")
                 {
-                    str += ",["+ cbx4.SelectedValue;
+                    str += ",["+ cbx4.SelectedValue + "]";
                     if(checkedSort4.Checked) str += " desc";
                 }
             }
