@@ -29,60 +29,45 @@ namespace System.Data.SQLite
 
     public class SQLiteConnection : SqliteConnection
     {
-        private SqliteTransaction transaction;
-
+        /// <summary>
+        /// Begins the transaction in SQLite itself, as System.Data.SQLite does: every command of
+        /// this connection runs in it until it is committed, and closing the connection rolls it
+        /// back. (A transaction of Microsoft.Data.Sqlite would hook a callback into SQLite that
+        /// crashes Mono when a connection left open is finalized at exit.)
+        /// </summary>
         public new SQLiteTransaction BeginTransaction()
         {
-            transaction = base.BeginTransaction();
-            return new SQLiteTransaction(transaction);
+            Run("BEGIN IMMEDIATE");
+            return new SQLiteTransaction(this);
         }
 
-        /// <summary>
-        /// The transaction begun on this connection while it is neither committed nor rolled back.
-        /// </summary>
-        internal SqliteTransaction OpenTransaction
+        internal void Run(string sql)
         {
-            get { return transaction != null && transaction.Connection != null ? transaction : null; }
+            using (SqliteCommand command = CreateCommand())
+            {
+                command.CommandText = sql;
+                command.ExecuteNonQuery();
+            }
         }
     }
 
     public class SQLiteTransaction
     {
-        private readonly SqliteTransaction transaction;
+        private readonly SQLiteConnection connection;
 
-        internal SQLiteTransaction(SqliteTransaction transaction)
+        internal SQLiteTransaction(SQLiteConnection connection)
         {
-            this.transaction = transaction;
+            this.connection = connection;
         }
 
         public void Commit()
         {
-            transaction.Commit();
+            connection.Run("COMMIT");
         }
     }
 
-    /// <summary>
-    /// Runs inside its connection's open transaction, as Microsoft.Data.Sqlite insists.
-    /// </summary>
     public class SQLiteCommand : SqliteCommand
     {
-        public override int ExecuteNonQuery()
-        {
-            JoinTransaction();
-            return base.ExecuteNonQuery();
-        }
-
-        protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
-        {
-            JoinTransaction();
-            return base.ExecuteDbDataReader(behavior);
-        }
-
-        private void JoinTransaction()
-        {
-            SQLiteConnection connection = Connection as SQLiteConnection;
-            if (connection != null) Transaction = connection.OpenTransaction;
-        }
     }
 
     public class SQLiteDataAdapter : DbDataAdapter
