@@ -23,7 +23,7 @@ namespace DRAVOVAN
         /// </summary>
         public DataTable GetDsFormSql(string sql, string dbname)
         {
-            DataRow[] rows = new DataCon().getSelectDR(sql, Path.Combine(Application.StartupPath, dbname));
+            DataRow[] rows = new DataCon().getSelectDR(sql, Application.StartupPath + Path.DirectorySeparatorChar + dbname);
             return rows.Length > 0 ? rows[0].Table : new DataTable();
         }
 
