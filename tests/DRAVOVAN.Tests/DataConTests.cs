@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
@@ -6,7 +7,7 @@ using Xunit;
 
 namespace DRAVOVAN.Tests
 {
-    public class DataConTests : FormsTest
+    public class DataConTests : IDisposable
     {
         private readonly FreshFolder folder = new FreshFolder();
         private readonly DataCon con = new DataCon();
@@ -16,9 +17,8 @@ namespace DRAVOVAN.Tests
             con.ExecSql("CREATE TABLE PE_KEYVALUE (KEYNAME TEXT, KEYVALUE TEXT, KEYDESC TEXT)");
         }
 
-        public new void Dispose()
+        public void Dispose()
         {
-            base.Dispose();
             folder.Dispose();
         }
 
