@@ -82,7 +82,7 @@ namespace DRAVOVAN.Tests
         [Fact]
         public void AGzipFileIsDecompressed()
         {
-            using (FreshFolder folder = new FreshFolder())
+            using (new FreshFolder())
             {
                 using (GZipStream zip = new GZipStream(File.Create("data.gz"), CompressionMode.Compress))
                 {

@@ -57,7 +57,7 @@ namespace DRAVOVAN.Tests
     {
         private readonly string previous = Directory.GetCurrentDirectory();
 
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        private readonly string Folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 
         public FreshFolder()
         {
