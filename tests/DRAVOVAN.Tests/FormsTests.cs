@@ -76,7 +76,7 @@ namespace DRAVOVAN.Tests
 
             QRForm withCode = new QRForm("E001", "20260101");
             ReportingErrors(withCode.Show);
-            Find<Button>(withCode, "btnQr").PerformClick();
+            ReportingErrors(Find<Button>(withCode, "btnQr").PerformClick);
             Assert.Single(Application.OpenForms.OfType<PcQrCodeForm>(), form => form.Visible);
         }
 
@@ -101,7 +101,7 @@ namespace DRAVOVAN.Tests
         public void SortingTheBatchesByTwoKeysOrdersTheirViewByBoth()
         {
             PcQrCodeForm form = new PcQrCodeForm("E001", "batches.db", "2026");
-            form.Show();
+            ReportingErrors(form.Show);
             DataTable table = Batches(form);
             using (new Dialogs(delegate(Form dialog)
             {
@@ -120,7 +120,7 @@ namespace DRAVOVAN.Tests
         public void CancellingTheSortLeavesTheBatchesUnsorted()
         {
             PcQrCodeForm form = new PcQrCodeForm("E001", "batches.db", "2026");
-            form.Show();
+            ReportingErrors(form.Show);
             DataTable table = Batches(form);
             using (new Dialogs(delegate(Form dialog) { Find<Button>(dialog, "buttonCancel").PerformClick(); }))
             {
@@ -128,6 +128,55 @@ namespace DRAVOVAN.Tests
             }
             Assert.Equal("", table.DefaultView.Sort);
             Assert.Equal("B1 A1 A2", Order(table));
+        }
+
+        /// <summary>
+        /// Opens the batch window and, when its backup link is shown, clicks it and answers each
+        /// message box with its first button (是, then OK). Returns the captions of those boxes.
+        /// </summary>
+        private static string[] Backup(PcQrCodeForm form)
+        {
+            Assert.Null(ReportingErrors(form.Show));
+            Label link = Field<Label>(form, "lbl_maxnum");
+            if (!link.Visible) return null;
+            using (Dialogs shown = new Dialogs(delegate(Form dialog) { dialog.Controls.OfType<Button>().First().PerformClick(); }))
+            {
+                Raise(link, "OnClick");
+                return shown.Seen.Select(dialog => dialog.Text).ToArray();
+            }
+        }
+
+        [Fact]
+        public void ALargeDatabaseOffersABackupThatIsMadeOncePerDay()
+        {
+            string large = Path.Combine(Application.StartupPath, QRForm.mindbname);
+            string database = Path.Combine(Application.StartupPath, "qrcode.db");
+            string backup = Path.Combine(Application.StartupPath, DateTime.Now.ToString("yyyyMMdd") + "qrcode.dbb");
+            try
+            {
+                using (FileStream file = File.Create(large)) file.SetLength(501L * 1024 * 1024);
+                File.WriteAllBytes(database, new byte[] { 1, 2, 3 });
+
+                PcQrCodeForm first = new PcQrCodeForm("E001", "batches.db", "2026");
+                Assert.Equal(new[] { "系统提示", "提示信息" }, Backup(first));
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(backup));
+                Assert.False(first.Visible);
+
+                File.WriteAllBytes(database, new byte[] { 4 });
+                PcQrCodeForm second = new PcQrCodeForm("E001", "batches.db", "2026");
+                Assert.Equal(new[] { "系统提示", "" }, Backup(second));
+                Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(backup));
+                Assert.True(second.Visible);
+
+                using (FileStream file = File.OpenWrite(large)) file.SetLength(1024 * 1024);
+                Assert.Null(Backup(new PcQrCodeForm("E001", "batches.db", "2026")));
+            }
+            finally
+            {
+                File.Delete(large);
+                File.Delete(database);
+                File.Delete(backup);
+            }
         }
 
         [Fact]

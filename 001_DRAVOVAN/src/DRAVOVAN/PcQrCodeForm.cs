@@ -344,6 +344,14 @@ namespace DRAVOVAN
             }
         }
 
+        /// <summary>
+        /// 画面装载时检查数据库大小
+        /// </summary>
+        private void PcQrCodeForm_Load(object sender, EventArgs e)
+        {
+            getjz();
+        }
+
         private void getjz()
         {
             FileInfo fi2 = null;
@@ -1315,6 +1323,7 @@ namespace DRAVOVAN
             this.Name = ProcessMemory.DecryptSegmentText(22600);
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = ProcessMemory.DecryptSegmentText(22612);
+            this.Load += new System.EventHandler(this.PcQrCodeForm_Load);
             this.panelTop.ResumeLayout(false);
             this.panelTop.PerformLayout();
             this.panelCodes.ResumeLayout(false);
