@@ -24,9 +24,9 @@ namespace BRANOLIN
         public DataTable SelectData(String sql)
         {
             DataTable result = new DataTable();
+            SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection();
             try
             {
-                SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection();
                 SQLiteConnectionStringBuilder strBuilder = new SQLiteConnectionStringBuilder();
                 strBuilder.DataSource = datasource;
                 strBuilder.Password = getDataBasePwd(datasource);
@@ -46,15 +46,19 @@ namespace BRANOLIN
                 MessageBox.Show(ex.Message);
                 return result;
             }
+            finally
+            {
+                conn.Close();
+            }
 
         }
 
         public DataRow[] getSelectDR(String sql, string datasource)
         {
             DataTable result = new DataTable();
+            SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection();
             try
             {
-                SQLiteConnection conn = new System.Data.SQLite.SQLiteConnection();
                 SQLiteConnectionStringBuilder strBuilder = new SQLiteConnectionStringBuilder();
                 strBuilder.DataSource = datasource;
                 strBuilder.Password = getDataBasePwd(datasource);
@@ -75,6 +79,10 @@ namespace BRANOLIN
               
                 MessageBox.Show(ex.Message);
                 return result.Select("1=1");
+            }
+            finally
+            {
+                conn.Close();
             }
         }
 
@@ -103,28 +111,36 @@ namespace BRANOLIN
             icpCon.ConnectionString = strBuilder.ToString();
             icpCon.Open();
             // The single statement runs inside its own transaction; exceptions are not caught here
-            // and reach the caller, unlike the array overload.
-            SQLiteTransaction Tra = icpCon.BeginTransaction();
+            // and reach the caller, unlike the array overload. Closing the connection on every
+            // outcome rolls back a statement that failed.
+            try
+            {
+                SQLiteTransaction Tra = icpCon.BeginTransaction();
 
-            SQLiteCommand cmdText = new SQLiteCommand();
+                SQLiteCommand cmdText = new SQLiteCommand();
 
-            cmdText.CommandText = ExecSQL;
-            cmdText.Connection = icpCon;
-            cmdText.ExecuteNonQuery();
+                cmdText.CommandText = ExecSQL;
+                cmdText.Connection = icpCon;
+                cmdText.ExecuteNonQuery();
 
-            Tra.Commit();
-            icpCon.Close();
+                Tra.Commit();
+            }
+            finally
+            {
+                icpCon.Close();
+            }
         }
 
         /// <summary>
         /// All statements share one transaction and are committed only after the last one succeeds;
-        /// on any exception the error is shown and -1 returned, otherwise 100.
+        /// on any exception the error is shown, the connection closed, which rolls the transaction
+        /// back, and -1 returned, otherwise 100.
         /// </summary>
         public int ExecSql(String[] ExecSQLArray)
         {
+            SQLiteConnection icpCon = new System.Data.SQLite.SQLiteConnection();
             try
             {
-                SQLiteConnection icpCon = new System.Data.SQLite.SQLiteConnection();
                 SQLiteConnectionStringBuilder strBuilder = new SQLiteConnectionStringBuilder();
                 strBuilder.DataSource = datasource;
                 strBuilder.Password = getDataBasePwd(datasource);
@@ -155,6 +171,10 @@ namespace BRANOLIN
                 MessageBox.Show(ex.Message);
 
                 return -1;
+            }
+            finally
+            {
+                icpCon.Close();
             }
         }
 

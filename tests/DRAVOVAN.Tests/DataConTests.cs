@@ -64,6 +64,18 @@ namespace DRAVOVAN.Tests
         }
 
         [Fact]
+        public void AFailedStatementLeavesTheDatabaseFreeForTheNextWrite()
+        {
+            Assert.ThrowsAny<Exception>(() => con.ExecSql("INSERT INTO NO_SUCH_TABLE VALUES (1)"));
+            using (new Dialogs())
+            {
+                Assert.Equal(-1, con.ExecSql(new[] { "INSERT INTO NO_SUCH_TABLE VALUES (1)" }));
+            }
+            con.setKeyValue("Port", "80", "web");
+            Assert.Equal("80", con.getstrKeyValue("port"));
+        }
+
+        [Fact]
         public void AComboWithoutRowsGetsTheFallbackEntryAndTheTagComesLast()
         {
             ComboBox box = new ComboBox();
