@@ -130,6 +130,36 @@ namespace DRAVOVAN.Tests
             Assert.Equal("B1 A1 A2", Order(table));
         }
 
+        [Fact]
+        public void WhileABatchIsBeingDeletedItsButtonsAreDisabled()
+        {
+            PcQrCodeForm form = new PcQrCodeForm("E001", "batches.db", "2026");
+            ReportingErrors(form.Show);
+            Batches(form);
+            DataGridViewRow row = Field<DataGridView>(form, "dgv").Rows[0];
+            row.Cells[0].Value = "B";
+            row.Cells[3].Value = "2026-01-01";
+            row.Cells[4].Value = "未打印";
+            Button delete = Field<Button>(form, "btn_batdel");
+            System.ComponentModel.BackgroundWorker worker = Field<System.ComponentModel.BackgroundWorker>(form, "bgwDelete");
+            bool startedWithButtonsDisabled;
+            try
+            {
+                using (new Dialogs(delegate(Form dialog) { dialog.Controls.OfType<Button>().First().PerformClick(); }))
+                {
+                    delete.PerformClick();
+                    startedWithButtonsDisabled = worker.IsBusy && !(delete.Enabled || Field<Button>(form, "btnUpload").Enabled || Field<Button>(form, "Button_query").Enabled);
+                    while (worker.IsBusy) Application.DoEvents();
+                }
+            }
+            finally
+            {
+                File.Delete(Path.Combine(Application.StartupPath, "batches.db"));
+            }
+            Assert.True(startedWithButtonsDisabled);
+            Assert.True(delete.Enabled);
+        }
+
         /// <summary>
         /// Opens the batch window and, when its backup link is shown, clicks it and answers each
         /// message box with its first button (是, then OK). Returns the captions of those boxes.

@@ -101,7 +101,7 @@ namespace DRAVOVAN
             }
 
             string m_sql;
-            m_sql = "select pcno,count(distinct lotno) lotcount,pqty,zsqty,inrq from huiping where 1=1 " + strwhere + " order by pcno";
+            m_sql = "select pcno,count(distinct lotno) lotcount,pqty,zsqty,inrq,isend from huiping where 1=1 " + strwhere + " group by pcno order by pcno";
 
             DataTable dt = myFun.GetDsFormSql(m_sql, mindb);
 
@@ -159,12 +159,13 @@ namespace DRAVOVAN
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 Rectangle indexRect = e.CellBounds;
                 indexRect.Inflate(-2, -2);
-                TextRenderer.DrawText(e.Graphics,
-                    (e.RowIndex + 1).ToString(),
-                    new Font(ProcessMemory.DecryptSegmentText(17240), 10.5f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))),
-                    indexRect,
-                    e.CellStyle.ForeColor,
-                    TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                using (Font indexFont = new Font(ProcessMemory.DecryptSegmentText(17240), 10.5f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))))
+                    TextRenderer.DrawText(e.Graphics,
+                        (e.RowIndex + 1).ToString(),
+                        indexFont,
+                        indexRect,
+                        e.CellStyle.ForeColor,
+                        TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 // Handled stops the grid from painting the default header over the number that was
                 // just drawn.
                 e.Handled = true;
@@ -220,6 +221,7 @@ namespace DRAVOVAN
             else
                 m_code = m_code + ProcessMemory.DecryptSegmentText(17274) + LoadData.g_username;
             Image image = qrEncoder.Encode(m_code, Encoding.UTF8);
+            if (pictureBoxQr.Image != null) pictureBoxQr.Image.Dispose();
             pictureBoxQr.Image = image;
         }
 
@@ -279,12 +281,13 @@ namespace DRAVOVAN
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 Rectangle indexRect = e.CellBounds;
                 indexRect.Inflate(-2, -2);
-                TextRenderer.DrawText(e.Graphics,
-                    (e.RowIndex + 1).ToString(),
-                    new Font("宋体", 10.5f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))),
-                    indexRect,
-                    e.CellStyle.ForeColor,
-                    TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                using (Font indexFont = new Font("宋体", 10.5f, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))))
+                    TextRenderer.DrawText(e.Graphics,
+                        (e.RowIndex + 1).ToString(),
+                        indexFont,
+                        indexRect,
+                        e.CellStyle.ForeColor,
+                        TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 e.Handled = true;
             }
         }
@@ -394,6 +397,11 @@ namespace DRAVOVAN
             if (MessageBox.Show("请核对是否要删除？\n\n     批次：【" + m_pcno + "】\n\n     制单日期：【" + m_snrq + "】", "提示信息", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
                 return;
 
+            // The buttons stay disabled until bgwDelete_RunWorkerCompleted, so no second delete or
+            // upload can start while this one runs.
+            Button_query.Enabled = false;
+            btn_batdel.Enabled = false;
+            btnUpload.Enabled = false;
             this.Cursor = Cursors.WaitCursor;
             // DoWork runs off the UI thread. The cursor is reset and the buttons are re-enabled in
             // RunWorkerCompleted, which runs on the UI thread.
@@ -514,9 +522,9 @@ namespace DRAVOVAN
 
         private void DeleteLocalBatch(string m_pcno)
         {
+            SQLiteConnection conn = new SQLiteConnection();
             try
             {
-                SQLiteConnection conn = new SQLiteConnection();
                 SQLiteConnectionStringBuilder connBuilder = new SQLiteConnectionStringBuilder();
                 // The file path is the startup folder joined with mindb, and the connection is
                 // opened with a password.
@@ -539,6 +547,11 @@ namespace DRAVOVAN
             catch (Exception ee)
             {
                 MessageBox.Show(ee.Message);
+            }
+            finally
+            {
+                // Closing on every outcome rolls back a delete that was not committed.
+                conn.Close();
             }
         }
 
@@ -655,11 +668,10 @@ namespace DRAVOVAN
                                 else
                                 {
                                     string cellValue = grid.Rows[i].Cells[j].Value.ToString();
-                                    // IndexOf must be greater than 0, so a match at the very first
-                                    // character is not replaced.
-                                    if (cellValue.IndexOf(ProcessMemory.DecryptSegmentText(19646)) > 0)
+                                    // A match anywhere, the first character included, is replaced.
+                                    if (cellValue.IndexOf(ProcessMemory.DecryptSegmentText(19646)) >= 0)
                                         cellValue = cellValue.Replace(ProcessMemory.DecryptSegmentText(19654), ProcessMemory.DecryptSegmentText(19662));
-                                    if (cellValue.IndexOf(ProcessMemory.DecryptSegmentText(19668)) > 0)
+                                    if (cellValue.IndexOf(ProcessMemory.DecryptSegmentText(19668)) >= 0)
                                         cellValue = cellValue.Replace(ProcessMemory.DecryptSegmentText(19674), ProcessMemory.DecryptSegmentText(19680));
                                     columnValue = columnValue + cellValue + "\t";
                                 }
@@ -740,7 +752,10 @@ namespace DRAVOVAN
                         return;
                     }
                     if (MessageBox.Show(ProcessMemory.DecryptSegmentText(20052) + m_pcno + ProcessMemory.DecryptSegmentText(20070), ProcessMemory.DecryptSegmentText(20184), MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                    {
+                        this.Cursor = Cursors.Arrow;
                         return;
+                    }
                     // The buttons stay disabled until bgwUpload_RunWorkerCompleted, so no delete
                     // or second upload can start during the transfer.
                     Button_query.Enabled = false;
@@ -907,17 +922,22 @@ namespace DRAVOVAN
                     System.IO.StreamWriter myWriter = new System.IO.StreamWriter(myStream);
                     string columnValue = "";
 
-                    //Check each rows in the datagridview and write the first column into file.
-                    for (int i = 0; i < dgv.Rows.Count; i++)
+                    // The writer and the file are closed even when a row fails to be written.
+                    using (myStream)
+                    using (myWriter)
                     {
-                        // CR and LF are removed so each code occupies exactly one line in the
-                        // output.
-                        columnValue = dgv.Rows[i].Cells[0].Value.ToString().Replace("\r", "").Replace("\n", "");
-                        myWriter.WriteLine(columnValue);
+                        //Check each rows in the datagridview and write the first column into file.
+                        for (int i = 0; i < dgv.Rows.Count; i++)
+                        {
+                            // CR and LF are removed so each code occupies exactly one line in the
+                            // output.
+                            columnValue = dgv.Rows[i].Cells[0].Value.ToString().Replace("\r", "").Replace("\n", "");
+                            myWriter.WriteLine(columnValue);
+                        }
+                        myWriter.Flush();
+                        myWriter.Close();
+                        myStream.Close();
                     }
-                    myWriter.Flush();
-                    myWriter.Close();
-                    myStream.Close();
                     MessageBox.Show("恭喜，文本文件创建成功！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }

@@ -107,6 +107,8 @@ namespace DRAVOVAN
 
                     //工作标号码
                     dt_bakdbname = dt_backdb(dt_year);
+                    // Without the service's name nothing is generated; dt_backdb has shown why.
+                    if (dt_bakdbname.Length <= 0) return;
                     // The suffix after the last separator of the name is parsed as Int16 and
                     // incremented, then padded to at least two digits. For example, suffix "07"
                     // gives 8 and then "08". Suffix "99" gives "100", because PadLeft never
@@ -193,6 +195,7 @@ namespace DRAVOVAN
                 str = str + ProcessMemory.DecryptSegmentText(3568) + LoadData.g_username;
             //实例化二维码图形对象
             System.Drawing.Image image = qrcodeEncoder.Encode(str, System.Text.Encoding.UTF8);
+            if (picWork.Image != null) picWork.Image.Dispose();
             picWork.Image = image;
         }
         /// <summary>
@@ -210,7 +213,8 @@ namespace DRAVOVAN
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 Rectangle rect = e.CellBounds;
                 rect.Inflate(-2, -2);
-                TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), new Font(ProcessMemory.DecryptSegmentText(3582), 10.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))), rect, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                using (Font font = new Font(ProcessMemory.DecryptSegmentText(3582), 10.5F, FontStyle.Regular, GraphicsUnit.Point, ((byte)(134))))
+                    TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), font, rect, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 // Marking the event handled stops the grid from repainting the header over the
                 // number.
                 e.Handled = true;
@@ -287,7 +291,9 @@ namespace DRAVOVAN
             }
             catch (Exception Err)
             {
-                return Application.ProductVersion;
+                // A failed call gives no name: the error is shown and the caller stops.
+                MessageBox.Show(Err.Message);
+                return "";
             }
         }
         /// <summary>
@@ -343,11 +349,11 @@ namespace DRAVOVAN
                 }
                 else
                 {
+                    //写入本地临时库
+                    SQLiteConnection tmpDbCon = new SQLiteConnection();
                     try
                     {
                         Cursor = Cursors.WaitCursor;
-                        //写入本地临时库
-                        SQLiteConnection tmpDbCon = new SQLiteConnection();
                         //连接字符串生成
                         SQLiteConnectionStringBuilder sqlDbConStrBR = new SQLiteConnectionStringBuilder();
                         //指定数据库文件名
@@ -409,6 +415,11 @@ namespace DRAVOVAN
                         // Any failure while opening or writing ends here with only a message. The
                         // transaction is not committed in that case.
                         MessageBox.Show(Err.Message);
+                    }
+                    finally
+                    {
+                        // Closing on every outcome rolls back what was not committed.
+                        tmpDbCon.Close();
                     }
                 }
             }
@@ -521,6 +532,7 @@ namespace DRAVOVAN
                         if (data.Columns[j].Visible)
                             msg = msg + data.Columns[j].HeaderText.ToString() + Convert.ToChar(9);
                     }
+                    sw.WriteLine(msg);
 
                     //读取数据并写入数组中
                     msg = "";
@@ -546,8 +558,8 @@ namespace DRAVOVAN
                                 {
                                     string tmpdata = "";
                                     tmpdata = data.Rows[j].Cells[k].Value.ToString();
-                                    if (tmpdata.IndexOf(ProcessMemory.DecryptSegmentText(5206)) > 0) tmpdata = tmpdata.Replace(ProcessMemory.DecryptSegmentText(5214), ProcessMemory.DecryptSegmentText(5222));
-                                    if (tmpdata.IndexOf(ProcessMemory.DecryptSegmentText(5228)) > 0) tmpdata = tmpdata.Replace(ProcessMemory.DecryptSegmentText(5234), ProcessMemory.DecryptSegmentText(5240));
+                                    if (tmpdata.IndexOf(ProcessMemory.DecryptSegmentText(5206)) >= 0) tmpdata = tmpdata.Replace(ProcessMemory.DecryptSegmentText(5214), ProcessMemory.DecryptSegmentText(5222));
+                                    if (tmpdata.IndexOf(ProcessMemory.DecryptSegmentText(5228)) >= 0) tmpdata = tmpdata.Replace(ProcessMemory.DecryptSegmentText(5234), ProcessMemory.DecryptSegmentText(5240));
                                     msg = msg + tmpdata + Convert.ToChar(9);
                                 }
 
@@ -917,16 +929,21 @@ namespace DRAVOVAN
                     FileStream fs = File.Create(filename);
                     //创建写入流。
                     StreamWriter sw = new StreamWriter(fs);
-                    //写入数据
-                    for (int i = 0; i < data.Rows.Count; i++)
+                    // The writer and the file are closed even when a code fails to be written.
+                    using (fs)
+                    using (sw)
                     {
-                        // Two substrings are removed from each code before it is written. The file
-                        // is named after the passed value by default.
-                        sw.WriteLine(data.Rows[i].Cells[0].Value.ToString().Replace(ProcessMemory.DecryptSegmentText(6678), "").Replace(ProcessMemory.DecryptSegmentText(6686), ""));
+                        //写入数据
+                        for (int i = 0; i < data.Rows.Count; i++)
+                        {
+                            // Two substrings are removed from each code before it is written. The
+                            // file is named after the passed value by default.
+                            sw.WriteLine(data.Rows[i].Cells[0].Value.ToString().Replace(ProcessMemory.DecryptSegmentText(6678), "").Replace(ProcessMemory.DecryptSegmentText(6686), ""));
+                        }
+                        sw.Flush();   //清空缓冲区
+                        sw.Close();
+                        fs.Close();
                     }
-                    sw.Flush();   //清空缓冲区
-                    sw.Close();
-                    fs.Close();
                     MessageBox.Show(ProcessMemory.DecryptSegmentText(6692), ProcessMemory.DecryptSegmentText(6712), MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
             }

@@ -193,10 +193,9 @@ namespace DRAVOVAN
             DataTable table = dataView.ToTable();
             string filter;
             // An empty value gets its own filter instead of an equality test with an empty string.
-            // The value is joined straight into the filter text, so characters in it become part
-            // of the filter expression.
+            // Quotes in the value are doubled so that it stays one literal of the filter text.
             if (value.Length > 0)
-                filter = column + ProcessMemory.DecryptSegmentText(50612) + value + ProcessMemory.DecryptSegmentText(50620);
+                filter = column + ProcessMemory.DecryptSegmentText(50612) + value.Replace("'", "''") + ProcessMemory.DecryptSegmentText(50620);
             else
                 filter = column + ProcessMemory.DecryptSegmentText(50626);
             return table.Select(filter, "").Length;
@@ -216,9 +215,10 @@ namespace DRAVOVAN
                 // Shrinking by 2 pixels on each side keeps the right-aligned number off the cell
                 // border.
                 bounds.Inflate(-2, -2);
-                // e.RowIndex is zero-based, so the first row shows 1. A new Font is created for
-                // every header cell that is painted.
-                TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), new Font(ProcessMemory.DecryptSegmentText(50646), 9f, FontStyle.Regular, GraphicsUnit.Point, 134), bounds, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                // e.RowIndex is zero-based, so the first row shows 1. The font made for each header
+                // cell is released once the number is drawn.
+                using (Font font = new Font(ProcessMemory.DecryptSegmentText(50646), 9f, FontStyle.Regular, GraphicsUnit.Point, 134))
+                    TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), font, bounds, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 e.Handled = true;
             }
         }
@@ -243,7 +243,7 @@ namespace DRAVOVAN
             // This builds the same filter as CountRows, so the rows listed here should match the
             // count shown for the clicked value.
             if (value.Length > 0)
-                filter = cboColumn.SelectedValue.ToString() + ProcessMemory.DecryptSegmentText(50654) + value + ProcessMemory.DecryptSegmentText(50662);
+                filter = cboColumn.SelectedValue.ToString() + ProcessMemory.DecryptSegmentText(50654) + value.Replace("'", "''") + ProcessMemory.DecryptSegmentText(50662);
             else
                 filter = cboColumn.SelectedValue.ToString() + ProcessMemory.DecryptSegmentText(50668);
             DataRow[] matches = table.Select(filter, "");
@@ -285,7 +285,8 @@ namespace DRAVOVAN
                 e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
                 Rectangle bounds = e.CellBounds;
                 bounds.Inflate(-2, -2);
-                TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), new Font(ProcessMemory.DecryptSegmentText(50984), 9f, FontStyle.Regular, GraphicsUnit.Point, 134), bounds, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
+                using (Font font = new Font(ProcessMemory.DecryptSegmentText(50984), 9f, FontStyle.Regular, GraphicsUnit.Point, 134))
+                    TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), font, bounds, e.CellStyle.ForeColor, TextFormatFlags.Right | TextFormatFlags.VerticalCenter);
                 e.Handled = true;
             }
         }

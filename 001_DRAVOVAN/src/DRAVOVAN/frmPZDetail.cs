@@ -138,16 +138,22 @@ namespace DRAVOVAN
                 string inFile = Directory.GetCurrentDirectory() + @"\~OutData.ntb";
                 string tempFile = Directory.GetCurrentDirectory() + @"\~TempData.ntb";
                 string tempFile1 = Directory.GetCurrentDirectory() + @"\~TempData.xml";
-                // The steps must run in this order: decompress, then decrypt, then read XML with
-                // its schema.
-                gzip.DecompressFile(inFile, tempFile);
-                crypt.DecryptFile(tempFile, tempFile1);
-                ds.ReadXml(tempFile1, XmlReadMode.ReadSchema);
-                // The temporary files are deleted only after a successful read; an exception
-                // earlier leaves them on disk and the wait cursor in place.
-                File.Delete(tempFile);
-                File.Delete(tempFile1);
-                this.Cursor = Cursors.Arrow;
+                try
+                {
+                    // The steps must run in this order: decompress, then decrypt, then read XML
+                    // with its schema.
+                    gzip.DecompressFile(inFile, tempFile);
+                    crypt.DecryptFile(tempFile, tempFile1);
+                    ds.ReadXml(tempFile1, XmlReadMode.ReadSchema);
+                }
+                finally
+                {
+                    // The temporary files are deleted and the cursor reset whether or not the
+                    // read succeeds.
+                    File.Delete(tempFile);
+                    File.Delete(tempFile1);
+                    this.Cursor = Cursors.Arrow;
+                }
             }
         }
     }
